@@ -1,0 +1,42 @@
+/// <summary>
+/// Null is 0 and the rest count up implicitly, so inserting a member shifts every later value.
+/// </summary>
+public enum ItemType
+{
+    Null = 0,
+    Coin,
+    SilverIcon,
+    GoldenIcon,
+    ColorStar,
+    PinkPackage,
+    Trophy,
+    Magnet,
+    FullPower,
+    ProtectShield,
+    RedBottle,
+    Invincible,
+    SpaceWorld,
+    CommonObstacle,
+    RollObstacle,
+    JumpObstacle,
+    RollAndJumpObstacle,
+    QiangBi,
+    Chomper,
+    MovingObstacle,
+    LittleObstacle,
+    TruckObstacle,
+    BillboardObstacle,
+    BillboardObstacle02,
+    CarObstacle,
+    LadderBusObstacle,
+    NoLadderBusObstacle,
+    DinosaurObstacle,
+    TollStation,
+    CollapsegBuildin,
+    QuanTou,
+    ZhiXiang,
+    Blackboard,
+    Xin,
+    Clown,
+    SandBag
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class ParticleManager : MonoBehaviour
+{
+    public static ParticleManager Instance;
+
+    public void Init()
+    {
+        // Instance stays null until Init runs, so callers reaching ShowParticle or StopParticle
+        // through Instance before then hit a null reference.
+        Instance = this;
+    }
+    public void ShowParticle(ParticleType type)
+    {
+        switch (type)
+        {
+        default:
+            break;
+
+        }
+    }
+
+    public void StopParticle(ParticleType type)
+    {
+        switch (type)
+        {
+        default:
+            break;
+
+        }
+    }
+}
