@@ -445,7 +445,7 @@ public class AchievementCheckManage : MonoSingletonBase<AchievementCheckManage>
         switch (curType)
         {
             case AchievementCheckType.TotalXinShou:
-                // The tier uses ids at step 5, one per long-term group, with the all-finish award
+                // The tier uses ids at step 1, one per long-term group, with the all-finish award
                 // on row 57. The next tiers shift by 1 and use rows 58, 59 and so on.
                 int[] totalAchievementid = new int[] { 31, 36, 41, 46, 51 };
                 float[] CurTotalAchievementState = new float[5];
@@ -482,7 +482,7 @@ public class AchievementCheckManage : MonoSingletonBase<AchievementCheckManage>
 
                 break;
             case AchievementCheckType.TotalTiaoZhan:
-                int[] totalAchievementid4 = new int[] { 34, 39, 44, 49, 57 };
+                int[] totalAchievementid4 = new int[] { 34, 39, 44, 49, 54 };
                 float[] CurTotalAchievementState4 = new float[6];
                 int[] TotalAllFinishAwardType4 = AchievementData.Instance.GetAwardType(60);
                 int[] TotalAllFinishAwardNum4 = AchievementData.Instance.GetAwardNum(60);
@@ -493,7 +493,7 @@ public class AchievementCheckManage : MonoSingletonBase<AchievementCheckManage>
 
                 break;
             case AchievementCheckType.TotalDaRen:
-                int[] totalAchievementid5 = new int[] { 35, 40, 45, 50, 58 };
+                int[] totalAchievementid5 = new int[] { 35, 40, 45, 50, 55 };
                 float[] CurTotalAchievementState5 = new float[5];
                 int[] TotalAllFinishAwardType5 = AchievementData.Instance.GetAwardType(61);
                 int[] TotalAllFinishAwardNum5 = AchievementData.Instance.GetAwardNum(61);

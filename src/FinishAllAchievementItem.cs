@@ -262,6 +262,9 @@ public class FinishAllAchievementItem : MonoBehaviour {
             // overall achievement type is 6.
             if (SingletonBase<PlayerData>.Instance.GetCurTotalAchieveType() != 6)
             {
+                SingletonBase<PlayerData>.Instance.SetCurTotalAchievementState(null);
+                MonoSingletonBase<AchievementCheckManage>.Instance.CreateTotalAchievement((AchievementCheckType)SingletonBase<PlayerData>.Instance.GetCurTotalAchieveType());
+                MonoSingletonBase<AchievementCheckManage>.Instance.InitData();
                 AchievementBox.Instance.RefreshTotal();
             }
         }

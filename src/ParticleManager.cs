@@ -11,7 +11,7 @@ public class ParticleManager : MonoBehaviour
         // through Instance before then hit a null reference.
         Instance = this;
     }
-    public void ShowParticle(ParticleType type)
+    public void ShowParticle(PlayerParticleType type)
     {
         switch (type)
         {
@@ -21,7 +21,7 @@ public class ParticleManager : MonoBehaviour
         }
     }
 
-    public void StopParticle(ParticleType type)
+    public void StopParticle(PlayerParticleType type)
     {
         switch (type)
         {

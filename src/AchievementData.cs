@@ -1,0 +1,20 @@
+/// <summary>
+/// Achievement rows 1-61: daily groups 1-10 (rows 1-30), overall groups 11-15 (rows 31-55), the
+/// daily all-finish award (row 56) and the all-finish awards of tiers 2-6 (rows 57-61).
+/// </summary>
+public class AchievementData : JsonDataTable<AchievementData>
+{
+    public int GetDataRow() => Rows.Count;
+    public int GetGroup(int id) => GetInt(id, "Group");
+    public int GetStep(int id) => GetInt(id, "Step");
+    public int GetTargetNum(int id) => GetInt(id, "TargetNum");
+    public int GetCheckType(int id) => GetInt(id, "CheckType");
+
+    /// <summary>
+    /// Reward ids (RewardData); a fresh array on each call, as is GetAwardNum's.
+    /// </summary>
+    public int[] GetAwardType(int id) => GetInts(id, "AwardType");
+    public int[] GetAwardNum(int id) => GetInts(id, "AwardNum");
+    public string GetTitleName(int id) => GetString(id, "TitleName");
+    public string GetDescription(int id) => GetString(id, "Description");
+}

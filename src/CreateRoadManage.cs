@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Its system lies outside this part of the game: only the Instance and the Init that GameController calls.
+/// </summary>
+public class CreateRoadManage : MonoBehaviour
+{
+    public static CreateRoadManage Instance;
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+
+    public void Init()
+    {
+    }
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// Prize draw rows 1..GetDataRow(); the weights sum to 100.
+/// </summary>
+public class GameRewardData : JsonDataTable<GameRewardData>
+{
+    public int GetDataRow() => Rows.Count;
+    public int GetProbability(int id) => GetInt(id, "Probability");
+    public int GetRewardId(int id) => GetInt(id, "RewardId");
+
+    /// <summary>
+    /// [min, max]; a coin draw takes a number from min up to (not including) max.
+    /// </summary>
+    public int[] GetRewardCount(int id) => GetInts(id, "RewardCount");
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Levels 1-10.
+/// </summary>
+public class LevelData : JsonDataTable<LevelData>
+{
+    public bool GetBuyRewardFlag(int level) => GetBool(level, "BuyRewardFlag");
+    public int GetUseStrength(int level) => GetInt(level, "UseStrength");
+}

@@ -1,0 +1,7 @@
+public class MissionCheckManager : SingletonBase<MissionCheckManager>
+{
+    public override void Init()
+    {
+        MissionState.Instance.MissionAlreadyGet = 0;
+    }
+}

@@ -1,0 +1,4 @@
+public class QualitySetting
+{
+    public static bool IsHighQuality = true;
+}

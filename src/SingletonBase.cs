@@ -1,0 +1,23 @@
+/// <summary>
+/// Plain singleton: Instance is created on first use.
+/// </summary>
+public class SingletonBase<T> where T : SingletonBase<T>, new()
+{
+    private static T instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new T();
+            }
+            return instance;
+        }
+    }
+
+    public virtual void Init()
+    {
+    }
+}
