@@ -77,12 +77,7 @@ public class GameGiftBox : MonoBehaviour
         {
             return;
         }
-        PlayerData.ItemType[] types = PayTipsData.Instance.GetGiftItemTypes(payId);
-        int[] counts = PayTipsData.Instance.GetGiftItemCounts(payId);
-        for (int i = 0; i < types.Length; i++)
-        {
-            SingletonBase<PlayerData>.Instance.AddItemNum(types[i], counts[i]);
-        }
+        GiftBox.AddGiftItems(payId);
         CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Purchase_Gift, new string[] { "礼包", giftType.ToString() });
         Hide();
         if (callback != null)

@@ -1,12 +1,11 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
 using PayBuild;
 
 /// <summary>
 /// Gift pack offer: pays the PayItemType named like the GiftType; only "Success" grants the pack.
 /// </summary>
-public class GiftBox : UIBoxBase
+public class GiftBox : PopupBox
 {
     [HideInInspector]
     public static GiftBox Instance;
@@ -15,7 +14,6 @@ public class GiftBox : UIBoxBase
     private GiftType giftType;
     private int payId;
     private Action callback;
-    private float playTime = 0.4f;
 
     public override void Init()
     {
@@ -32,39 +30,9 @@ public class GiftBox : UIBoxBase
         UIController.Instance.Show(UIBoxType.GiftBox);
     }
 
-    public override void Show()
+    protected override UIBoxType BoxType
     {
-        gameObject.SetActive(true);
-        DOTween.Kill(transform);
-        transform.localPosition = Vector3.zero;
-        transform.localScale = Vector3.zero;
-        transform.DOScale(Vector3.one, playTime).SetEase(Ease.OutBack);
-        UIBlackBGController.Instance.ShowBlackBG(UIBoxType.GiftBox, 0f, 0.5f);
-    }
-
-    public override void Hide()
-    {
-        DOTween.Kill(transform);
-        transform.DOScale(Vector3.zero, playTime).SetEase(Ease.InBack).OnComplete(HideCallBack);
-        UIBlackBGController.Instance.HideBlackBG(UIBoxType.GiftBox);
-        UIController.Instance.Hide(UIBoxType.GiftBox);
-        MonoSingletonBase<UIEventLayerController>.Instance.SetEventLayer(UIEventLayer.UI);
-    }
-
-    private void HideCallBack()
-    {
-        gameObject.SetActive(false);
-    }
-
-    public override void Back()
-    {
-        AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
-        Hide();
-    }
-
-    private void CloseBtnOnClick()
-    {
-        Back();
+        get { return UIBoxType.GiftBox; }
     }
 
     private void BuyBtnOnClick()
@@ -79,17 +47,25 @@ public class GiftBox : UIBoxBase
         {
             return;
         }
-        PlayerData.ItemType[] types = PayTipsData.Instance.GetGiftItemTypes(payId);
-        int[] counts = PayTipsData.Instance.GetGiftItemCounts(payId);
-        for (int i = 0; i < types.Length; i++)
-        {
-            SingletonBase<PlayerData>.Instance.AddItemNum(types[i], counts[i]);
-        }
+        AddGiftItems(payId);
         CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Purchase_Gift, new string[] { "礼包", giftType.ToString() });
         Hide();
         if (callback != null)
         {
             callback();
+        }
+    }
+
+    /// <summary>
+    /// Adds what the gift pack of that PayItemType value holds to the profile.
+    /// </summary>
+    public static void AddGiftItems(int payId)
+    {
+        PlayerData.ItemType[] types = PayTipsData.Instance.GetGiftItemTypes(payId);
+        int[] counts = PayTipsData.Instance.GetGiftItemCounts(payId);
+        for (int i = 0; i < types.Length; i++)
+        {
+            SingletonBase<PlayerData>.Instance.AddItemNum(types[i], counts[i]);
         }
     }
 }

@@ -1,17 +1,15 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Capsule machine box: the start button runs one round of the capsules until one drops.
 /// </summary>
-public class NiuDanMachineBoxControl : UIBoxBase
+public class NiuDanMachineBoxControl : PopupBox
 {
     [HideInInspector]
     public static NiuDanMachineBoxControl Instance;
     public NiuDanController[] niuDans;
     [HideInInspector]
     public bool isRunning;
-    private float playTime = 0.4f;
 
     public override void Init()
     {
@@ -23,39 +21,9 @@ public class NiuDanMachineBoxControl : UIBoxBase
         }
     }
 
-    public override void Show()
+    protected override UIBoxType BoxType
     {
-        gameObject.SetActive(true);
-        DOTween.Kill(transform);
-        transform.localPosition = Vector3.zero;
-        transform.localScale = Vector3.zero;
-        transform.DOScale(Vector3.one, playTime).SetEase(Ease.OutBack);
-        UIBlackBGController.Instance.ShowBlackBG(UIBoxType.NiuDanBox, 0f, 0.5f);
-    }
-
-    public override void Hide()
-    {
-        DOTween.Kill(transform);
-        transform.DOScale(Vector3.zero, playTime).SetEase(Ease.InBack).OnComplete(HideCallBack);
-        UIBlackBGController.Instance.HideBlackBG(UIBoxType.NiuDanBox);
-        UIController.Instance.Hide(UIBoxType.NiuDanBox);
-        MonoSingletonBase<UIEventLayerController>.Instance.SetEventLayer(UIEventLayer.UI);
-    }
-
-    private void HideCallBack()
-    {
-        gameObject.SetActive(false);
-    }
-
-    public override void Back()
-    {
-        AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
-        Hide();
-    }
-
-    private void CloseBtnOnClick()
-    {
-        Back();
+        get { return UIBoxType.NiuDanBox; }
     }
 
     private void StartBtnOnClick()

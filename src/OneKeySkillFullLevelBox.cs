@@ -1,58 +1,31 @@
 using UnityEngine;
-using DG.Tweening;
 using PayBuild;
 
 /// <summary>
 /// One-key full level offer for the character's own skill.
 /// </summary>
-public class OneKeySkillFullLevelBox : UIBoxBase
+public class OneKeySkillFullLevelBox : PopupBox
 {
     [HideInInspector]
     public static OneKeySkillFullLevelBox Instance;
     [HideInInspector]
     public int modelId;
     public EasyFontTextMesh tipText;
-    private float playTime = 0.4f;
 
     public override void Init()
     {
         Instance = this;
     }
 
+    protected override UIBoxType BoxType
+    {
+        get { return UIBoxType.OneKeySkillFullLevelBox; }
+    }
+
     public override void Show()
     {
         tipText.text = PayTipsData.Instance.GetTipText((int)PayItemType.OneKeyFullLevel);
-        gameObject.SetActive(true);
-        DOTween.Kill(transform);
-        transform.localPosition = Vector3.zero;
-        transform.localScale = Vector3.zero;
-        transform.DOScale(Vector3.one, playTime).SetEase(Ease.OutBack);
-        UIBlackBGController.Instance.ShowBlackBG(UIBoxType.OneKeySkillFullLevelBox, 0f, 0.5f);
-    }
-
-    public override void Hide()
-    {
-        DOTween.Kill(transform);
-        transform.DOScale(Vector3.zero, playTime).SetEase(Ease.InBack).OnComplete(HideCallBack);
-        UIBlackBGController.Instance.HideBlackBG(UIBoxType.OneKeySkillFullLevelBox);
-        UIController.Instance.Hide(UIBoxType.OneKeySkillFullLevelBox);
-        MonoSingletonBase<UIEventLayerController>.Instance.SetEventLayer(UIEventLayer.UI);
-    }
-
-    private void HideCallBack()
-    {
-        gameObject.SetActive(false);
-    }
-
-    public override void Back()
-    {
-        AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
-        Hide();
-    }
-
-    private void CloseBtnOnClick()
-    {
-        Back();
+        base.Show();
     }
 
     private void BuyBtnOnClick()

@@ -59,6 +59,10 @@ public class ModelTests : GameTest
         Run("call GiftBox BuyBtnOnClick");
         Assert.Equal(102, ModelState(1));
         Assert.Equal(500, Profile.GetItemNum(PlayerData.ItemType.Coin));
+        PayBuildPayManage.Instance.SetAnswerForTest(true);
+        Run("call GiftBox BuyBtnOnClick");
+        Assert.Equal(103, ModelState(1));
+        Assert.Equal(20500, Profile.GetItemNum(PlayerData.ItemType.Coin));
     }
 
     [Fact]
