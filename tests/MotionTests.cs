@@ -118,6 +118,13 @@ public class MotionTests : GameTest
         Run("wait 1");
         Assert.Equal(x, follow.transform.position.x, 2);
 
+        GameData.Instance.CurRoadHeight = 10;
+        Run("call CameraFollow EnterElevator", "wait 1");
+        Assert.Equal(13f, follow.transform.position.y, 0);
+        GameData.Instance.CurRoadHeight = 0;
+        Run("call CameraFollow LeaveElevator", "wait 1");
+        Assert.True(follow.transform.position.y > 5f);
+
         follow.height = 10;
         GameData.Instance.isResetCameraAtOnce = true;
         Run("call CameraFollow ResetCameraAtOnce");
