@@ -445,7 +445,7 @@ public class AchievementCheckManage : MonoSingletonBase<AchievementCheckManage>
         switch (curType)
         {
             case AchievementCheckType.TotalXinShou:
-                // The tier uses ids at step 1, one per long-term group, with the all-finish award
+                // The tier uses ids at step 5, one per long-term group, with the all-finish award
                 // on row 57. The next tiers shift by 1 and use rows 58, 59 and so on.
                 int[] totalAchievementid = new int[] { 31, 36, 41, 46, 51 };
                 float[] CurTotalAchievementState = new float[5];
