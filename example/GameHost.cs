@@ -165,7 +165,7 @@ public static class GameHost
     static Type GameType(string name)
     {
         return game.GetTypes().FirstOrDefault(t => t.Name == name && t.Namespace == null)
-            ?? game.GetTypes().FirstOrDefault(t => t.Name == name);
+            ?? game.GetTypes().FirstOrDefault(t => t.Name == name && t.Namespace == "UnityEngine");
     }
 
     /// <summary>
@@ -219,6 +219,10 @@ public static class GameHost
                     continue;
                 }
                 ParameterInfo[] ps = m.GetParameters();
+                if (ps.Length == 1 && ps[0].ParameterType == typeof(string) && ps[0].Name == "result")
+                {
+                    throw new ArgumentException("a purchase answer comes from billing, not from typed input");
+                }
                 if (ps.Skip(args.Length).Any(p => !p.IsOptional))
                 {
                     continue;

@@ -1,3 +1,4 @@
+using System.IO;
 using PayBuild;
 using UnityEngine;
 using Xunit;
@@ -98,6 +99,12 @@ public class ModelTests : GameTest
         Assert.Equal(400, ModelState(4));
 
         PlayerWakeUpBox.Instance.InitData(600);
+        Run("call PlayerWakeUpBox ZhaohuanOnClick");
+        Assert.Equal(600, ModelState(6));
+        StringWriter typed = new StringWriter();
+        GameHost.Exec("call PayBuildPayManage SetAnswerForTest true", typed);
+        GameHost.Exec("call PlayerWakeUpBox GetPlayerPayCallBack Success", typed);
+        Assert.Equal(2, typed.ToString().Split("error:").Length - 1);
         Run("call PlayerWakeUpBox ZhaohuanOnClick");
         Assert.Equal(600, ModelState(6));
         PayBuildPayManage.Instance.SetAnswerForTest(true);
