@@ -87,7 +87,8 @@ public static class PlaySceneBuilder
         Obstacle("Clown", items, ItemType.Clown, 60, "Body", "Balloon");
         Obstacle("Truck", items, ItemType.TruckObstacle, 80, "Cab", "Trailer");
 
-        // Space mode: the item groups it scrolls, the flyer and the pools.
+        // Space mode: its state, the item groups it scrolls, the flyer and the pools.
+        Comp<SpaceGameData>("SpaceGameData", null);
         Comp<SpaceCreateItemGroupManager>("SpaceCreateItemGroupManager", null);
         SpacePlayerController space = Comp<SpacePlayerController>("SpacePlayer", null);
         space.FeiXingParticle = PS("FeiXingParticle", space.transform, false);

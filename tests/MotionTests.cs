@@ -41,6 +41,11 @@ public class MotionTests : GameTest
         distance = SpaceGameData.Instance.Distance;
         Run("wait 0.5");
         Assert.Equal(distance, SpaceGameData.Instance.Distance);
+
+        Run("scene PlayGameScene", "call SpacePlayerController Init", "call SpacePlayerController StartGame", "wait 0.5");
+        Assert.Equal(0f, SpaceGameData.Instance.Distance);
+        Assert.Equal(0f, SpaceGameData.Instance.runSpeed);
+        Assert.Equal(1f, SpaceGameData.Instance.cloudSpeed);
     }
 
     [Fact]
