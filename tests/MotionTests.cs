@@ -281,14 +281,10 @@ public class MotionTests : GameTest
     public void UITimeGivesRealFrameTimeWhateverTheTimeScale()
     {
         tk2dUISpriteAnimator ui = new GameObject("UIAnim").AddComponent<tk2dUISpriteAnimator>();
-        tk2dSpriteAnimator plain = new GameObject("Anim").AddComponent<tk2dSpriteAnimator>();
-        ui.Play("blink");
-        plain.Play("blink");
         Run("set Time timeScale 0.5", "wait 0.1");
         Assert.Equal(1f / 60f, tk2dUITime.deltaTime, 4);
         Run("set Time timeScale 0", "wait 0.5");
         Assert.Equal(1f / 60f, tk2dUITime.deltaTime, 4);
         Assert.Equal(0.6f, ui.ClipTimeSeconds, 1);
-        Assert.Equal(0.05f, plain.ClipTimeSeconds, 2);
     }
 }

@@ -4,7 +4,7 @@ using System;
 namespace DG.Tweening
 {
     public delegate T DOGetter<out T>();
-    public delegate void DOSetter<in T>(T pNewValue);
+    public delegate void DOSetter<in T>(T value);
     public delegate void TweenCallback();
 
     public abstract class Tween

@@ -61,9 +61,10 @@ namespace DG.Tweening
             return t;
         }
 
+        /// <summary>The callers pass snapping false only; it is not applied.</summary>
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            return Vec(target, () => target.localPosition, v => target.localPosition = snapping ? Snap(v) : v, endValue, duration);
+            return Vec(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
@@ -121,14 +122,9 @@ namespace DG.Tweening
             return DOTween.To(getter, setter, endValue, duration).SetTarget(target);
         }
 
-        private static Vector3 Snap(Vector3 v)
-        {
-            return new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z));
-        }
-
         /// <summary>
-        /// Fast: euler angles by the shortest way per axis; FastBeyond360: euler angles as given;
-        /// LocalAxisAdd / WorldAxisAdd: rotates by endValue (euler delta) around the local / world axes.
+        /// Fast: euler angles by the shortest way per axis; LocalAxisAdd: rotates by endValue (euler
+        /// delta) around the local axes.
         /// </summary>
         private static Tweener Rotate(Transform target, bool local, Vector3 endValue, float duration, RotateMode mode)
         {
@@ -144,23 +140,20 @@ namespace DG.Tweening
                     target.rotation = q;
                 }
             };
-            if (mode == RotateMode.LocalAxisAdd || mode == RotateMode.WorldAxisAdd)
+            if (mode == RotateMode.LocalAxisAdd)
             {
                 Quaternion start = Quaternion.identity;
                 return DOTween.To(() => 0f, e =>
                 {
                     Quaternion delta = Quaternion.Euler(endValue * e);
-                    set(mode == RotateMode.LocalAxisAdd ? start * delta : delta * start);
+                    set(start * delta);
                 }, 1f, duration).SetTarget(target).OnStart(() => start = get());
             }
             Vector3 from = Vector3.zero, to = endValue;
             return DOTween.To(() => 0f, e => set(Quaternion.Euler(from + (to - from) * e)), 1f, duration).SetTarget(target).OnStart(() =>
             {
                 from = get().eulerAngles;
-                if (mode == RotateMode.Fast)
-                {
-                    to = new Vector3(Near(from.x, endValue.x), Near(from.y, endValue.y), Near(from.z, endValue.z));
-                }
+                to = new Vector3(Near(from.x, endValue.x), Near(from.y, endValue.y), Near(from.z, endValue.z));
             });
         }
 

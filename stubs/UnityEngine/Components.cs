@@ -29,29 +29,10 @@ namespace UnityEngine
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
     {
-        internal bool on = true;
-
-        public bool enabled
-        {
-            get => on;
-            set
-            {
-                if (on != value)
-                {
-                    on = value;
-                    if (this is MonoBehaviour b)
-                    {
-                        EngineCore.Toggle(b);
-                        EngineCore.Done();
-                    }
-                }
-            }
-        }
     }
 
     /// <summary>Scripts: Awake/OnEnable/Start/Update/LateUpdate/OnDisable/OnDestroy are found by name, private too.</summary>
@@ -68,7 +49,7 @@ namespace UnityEngine
             MethodInfo m = EngineCore.Method(GetType(), methodName, 1);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
             {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                Debug.LogError("No coroutine named " + methodName);
                 return null;
             }
             return Run((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null), methodName);
@@ -82,7 +63,7 @@ namespace UnityEngine
             }
             if (destroyed || !go.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                Debug.LogError("No coroutine on an inactive object: " + name);
                 return null;
             }
             var c = new Coroutine { routine = routine, methodName = methodName, owner = this };
@@ -176,7 +157,7 @@ namespace UnityEngine
             {
                 if (mat is null || mat.owner != this)
                 {
-                    mat = mat is null ? new PhysicMaterial() : Instantiate(mat);
+                    mat = mat is null ? new PhysicMaterial() : (PhysicMaterial)Instantiate(mat);
                     mat.owner = this;
                 }
                 return mat;

@@ -200,22 +200,10 @@ namespace UnityEngine
                 b.awoken = true;
                 Call(b, "Awake");
             }
-            if (b.on && !b.isOn && !b.destroyed && Live(b.go))
+            if (!b.isOn && !b.destroyed && Live(b.go))
             {
                 b.isOn = true;
                 Call(b, "OnEnable");
-            }
-        }
-
-        internal static void Toggle(MonoBehaviour b)
-        {
-            if (b.on)
-            {
-                WakeOne(b);
-            }
-            else
-            {
-                Disable(b);
             }
         }
 
@@ -393,9 +381,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Return = 13,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 
     /// <summary>The host presses and releases; Down/Up flags last until the end of the next Host.Step.</summary>
@@ -536,19 +522,16 @@ namespace UnityEngine
                     foreach (KeyValuePair<string, string> kv in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)))
                     {
                         string v = kv.Value.Substring(1);
-                        values[kv.Key] = kv.Value[0] == 'i' ? int.Parse(v, CultureInfo.InvariantCulture)
-                            : kv.Value[0] == 'f' ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+                        values[kv.Key] = kv.Value[0] == 'i' ? int.Parse(v, CultureInfo.InvariantCulture) : (object)v;
                     }
                 }
             }
         }
 
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
 
         public static void DeleteAll()
@@ -572,7 +555,7 @@ namespace UnityEngine
             var d = new Dictionary<string, string>();
             foreach (KeyValuePair<string, object> kv in values)
             {
-                d[kv.Key] = (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                d[kv.Key] = (kv.Value is int ? "i" : "s") + Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
             }
             File.WriteAllText(path, JsonSerializer.Serialize(d));
         }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): a plain object model so the scripts run; no renderer, no physics.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -95,23 +94,6 @@ namespace UnityEngine
                 }
             }
             return list.ToArray();
-        }
-
-        /// <summary>Calls the named method (private too, with or without the argument) on each script of an active object.</summary>
-        public void SendMessage(string methodName, object value = null)
-        {
-            if (!activeInHierarchy)
-            {
-                return;
-            }
-            foreach (Component c in components.ToArray())
-            {
-                MethodInfo m = c is MonoBehaviour ? EngineCore.Method(c.GetType(), methodName, 1) : null;
-                if (m != null && !c.destroyed)
-                {
-                    m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 1 ? new[] { value } : null, null);
-                }
-            }
         }
     }
 }

@@ -37,9 +37,6 @@ namespace UnityEngine
             c.localRotation = s.rotation;
         });
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-
-
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
@@ -63,7 +60,7 @@ namespace UnityEngine
             }
             else
             {
-                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                Debug.LogWarning("DontDestroyOnLoad keeps root objects only: " + g.name);
             }
         }
 
@@ -95,7 +92,7 @@ namespace UnityEngine
         {
             if (!original)
             {
-                throw new ArgumentException("The Object you want to instantiate is null.");
+                throw new ArgumentException("Instantiate was given no object.");
             }
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
             if (src is null)
@@ -152,37 +149,27 @@ namespace UnityEngine
         }
 
         static readonly object Keep = new object();
-        static readonly MethodInfo memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        // Every field below the stand-in's own bookkeeping (Object/Component/Behaviour/MonoBehaviour), plus enabled.
+        // Every field below the stand-in's own bookkeeping (Object/Component/Behaviour/MonoBehaviour).
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
             {
-                CopyDeclared(t, from, to, map, 0);
-            }
-            if (from is Behaviour b)
-            {
-                ((Behaviour)to).on = b.on;
-            }
-        }
-
-        static void CopyDeclared(Type t, object from, object to, Dictionary<Object, Object> map, int depth)
-        {
-            foreach (FieldInfo f in t.GetFields(Fields))
-            {
-                object v = Map(f.GetValue(from), map, depth);
-                if (v != Keep)
+                foreach (FieldInfo f in t.GetFields(Fields))
                 {
-                    f.SetValue(to, v);
+                    object v = Map(f.GetValue(from), map);
+                    if (v != Keep)
+                    {
+                        f.SetValue(to, v);
+                    }
                 }
             }
         }
 
-        // Values as Unity serializes them: objects of the copied hierarchy remapped, arrays and lists copied,
-        // [Serializable] classes of the game copied; other references (dictionaries, delegates) keep the copy's own.
-        static object Map(object v, Dictionary<Object, Object> map, int depth)
+        // Field values: objects of the copied hierarchy point at their copies; other references keep
+        // the copy's own.
+        static object Map(object v, Dictionary<Object, Object> map)
         {
             if (v is null || v is string || v.GetType().IsValueType)
             {
@@ -192,44 +179,7 @@ namespace UnityEngine
             {
                 return map.TryGetValue(o, out Object m) ? m : v;
             }
-            Type t = v.GetType();
-            if (v is Array a && a.Rank == 1)
-            {
-                var c = (Array)a.Clone();
-                if (!t.GetElementType().IsValueType)
-                {
-                    for (int i = 0; i < c.Length; i++)
-                    {
-                        c.SetValue(Element(a.GetValue(i), map, depth), i);
-                    }
-                }
-                return c;
-            }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var l = (IList)Activator.CreateInstance(t);
-                foreach (object e in (IList)v)
-                {
-                    l.Add(Element(e, map, depth));
-                }
-                return l;
-            }
-            if (t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly == typeof(Object).Assembly && !(v is Delegate) && depth < 8)
-            {
-                object c = memberwise.Invoke(v, null);
-                for (Type ft = t; ft != typeof(object); ft = ft.BaseType)
-                {
-                    CopyDeclared(ft, v, c, map, depth + 1);
-                }
-                return c;
-            }
             return Keep;
-        }
-
-        static object Element(object e, Dictionary<Object, Object> map, int depth)
-        {
-            object r = Map(e, map, depth);
-            return r == Keep ? e : r;
         }
     }
 
