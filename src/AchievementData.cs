@@ -4,17 +4,51 @@
 /// </summary>
 public class AchievementData : JsonDataTable<AchievementData>
 {
-    public int GetDataRow() => Rows.Count;
-    public int GetGroup(int id) => GetInt(id, "Group");
-    public int GetStep(int id) => GetInt(id, "Step");
-    public int GetTargetNum(int id) => GetInt(id, "TargetNum");
-    public int GetCheckType(int id) => GetInt(id, "CheckType");
+    public int GetDataRow()
+    {
+        return Rows.Count;
+    }
+
+    public int GetGroup(int id)
+    {
+        return GetInt(id, "Group");
+    }
+
+    public int GetStep(int id)
+    {
+        return GetInt(id, "Step");
+    }
+
+    public int GetTargetNum(int id)
+    {
+        return GetInt(id, "TargetNum");
+    }
+
+    public int GetCheckType(int id)
+    {
+        return GetInt(id, "CheckType");
+    }
 
     /// <summary>
     /// Reward ids (RewardData); a fresh array on each call, as is GetAwardNum's.
     /// </summary>
-    public int[] GetAwardType(int id) => GetInts(id, "AwardType");
-    public int[] GetAwardNum(int id) => GetInts(id, "AwardNum");
-    public string GetTitleName(int id) => GetString(id, "TitleName");
-    public string GetDescription(int id) => GetString(id, "Description");
+    public int[] GetAwardType(int id)
+    {
+        return GetInts(id, "AwardType");
+    }
+
+    public int[] GetAwardNum(int id)
+    {
+        return GetInts(id, "AwardNum");
+    }
+
+    public string GetTitleName(int id)
+    {
+        return GetString(id, "TitleName");
+    }
+
+    public string GetDescription(int id)
+    {
+        return GetString(id, "Description");
+    }
 }

@@ -3,8 +3,23 @@
 /// </summary>
 public class FullLevelGiftData : JsonDataTable<FullLevelGiftData>
 {
-    public string GetGiftIcon(int id) => GetString(id, "GiftIcon");
-    public string GetGiftDesc(int id) => GetString(id, "GiftDesc");
-    public int GetGiftCount(int id) => GetInt(id, "GiftCount");
-    public PlayerData.ItemType GetItemType(int id) => GetItemType(id, "ItemType");
+    public string GetGiftIcon(int id)
+    {
+        return GetString(id, "GiftIcon");
+    }
+
+    public string GetGiftDesc(int id)
+    {
+        return GetString(id, "GiftDesc");
+    }
+
+    public int GetGiftCount(int id)
+    {
+        return GetInt(id, "GiftCount");
+    }
+
+    public PlayerData.ItemType GetItemType(int id)
+    {
+        return GetItemType(id, "ItemType");
+    }
 }

@@ -3,12 +3,26 @@
 /// </summary>
 public class GameRewardData : JsonDataTable<GameRewardData>
 {
-    public int GetDataRow() => Rows.Count;
-    public int GetProbability(int id) => GetInt(id, "Probability");
-    public int GetRewardId(int id) => GetInt(id, "RewardId");
+    public int GetDataRow()
+    {
+        return Rows.Count;
+    }
+
+    public int GetProbability(int id)
+    {
+        return GetInt(id, "Probability");
+    }
+
+    public int GetRewardId(int id)
+    {
+        return GetInt(id, "RewardId");
+    }
 
     /// <summary>
     /// [min, max]; a coin draw takes a number from min up to (not including) max.
     /// </summary>
-    public int[] GetRewardCount(int id) => GetInts(id, "RewardCount");
+    public int[] GetRewardCount(int id)
+    {
+        return GetInts(id, "RewardCount");
+    }
 }

@@ -25,12 +25,43 @@ public class JsonDataTable<T> : SingletonBase<T> where T : JsonDataTable<T>, new
         }
     }
 
-    protected object Get(object id, string column) => ((Dictionary<string, object>)Rows[id.ToString()])[column];
-    protected int GetInt(object id, string column) => Convert.ToInt32(Get(id, column));
-    protected float GetFloat(object id, string column) => Convert.ToSingle(Get(id, column));
-    protected bool GetBool(object id, string column) => (bool)Get(id, column);
-    protected string GetString(object id, string column) => (string)Get(id, column);
-    protected int[] GetInts(object id, string column) => ((List<object>)Get(id, column)).ConvertAll(v => Convert.ToInt32(v)).ToArray();
-    protected PlayerData.ItemType GetItemType(object id, string column) => ToItemType(Get(id, column));
-    protected static PlayerData.ItemType ToItemType(object name) => (PlayerData.ItemType)Enum.Parse(typeof(PlayerData.ItemType), (string)name);
+    protected object Get(object id, string column)
+    {
+        return ((Dictionary<string, object>)Rows[id.ToString()])[column];
+    }
+
+    protected int GetInt(object id, string column)
+    {
+        return Convert.ToInt32(Get(id, column));
+    }
+
+    protected float GetFloat(object id, string column)
+    {
+        return Convert.ToSingle(Get(id, column));
+    }
+
+    protected bool GetBool(object id, string column)
+    {
+        return (bool)Get(id, column);
+    }
+
+    protected string GetString(object id, string column)
+    {
+        return (string)Get(id, column);
+    }
+
+    protected int[] GetInts(object id, string column)
+    {
+        return ((List<object>)Get(id, column)).ConvertAll(v => Convert.ToInt32(v)).ToArray();
+    }
+
+    protected PlayerData.ItemType GetItemType(object id, string column)
+    {
+        return ToItemType(Get(id, column));
+    }
+
+    protected static PlayerData.ItemType ToItemType(object name)
+    {
+        return (PlayerData.ItemType)Enum.Parse(typeof(PlayerData.ItemType), (string)name);
+    }
 }

@@ -3,6 +3,13 @@
 /// </summary>
 public class LevelData : JsonDataTable<LevelData>
 {
-    public bool GetBuyRewardFlag(int level) => GetBool(level, "BuyRewardFlag");
-    public int GetUseStrength(int level) => GetInt(level, "UseStrength");
+    public bool GetBuyRewardFlag(int level)
+    {
+        return GetBool(level, "BuyRewardFlag");
+    }
+
+    public int GetUseStrength(int level)
+    {
+        return GetInt(level, "UseStrength");
+    }
 }

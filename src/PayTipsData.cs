@@ -5,15 +5,36 @@ using System.Collections.Generic;
 /// </summary>
 public class PayTipsData : JsonDataTable<PayTipsData>
 {
-    public string GetName(int id) => GetString(id, "Name");
-    public string GetTipText(int id) => GetString(id, "TipText");
-    public string GetBuyText(int id) => GetString(id, "BuyText");
+    public string GetName(int id)
+    {
+        return GetString(id, "Name");
+    }
+
+    public string GetTipText(int id)
+    {
+        return GetString(id, "TipText");
+    }
+
+    public string GetBuyText(int id)
+    {
+        return GetString(id, "BuyText");
+    }
 
     /// <summary>
     /// The price, a number as text.
     /// </summary>
-    public string GetCost(PayItemType type) => GetString((int)type, "Cost");
+    public string GetCost(PayItemType type)
+    {
+        return GetString((int)type, "Cost");
+    }
 
-    public PlayerData.ItemType[] GetGiftItemTypes(int payItemId) => ((List<object>)Get(payItemId, "ItemTypes")).ConvertAll(ToItemType).ToArray();
-    public int[] GetGiftItemCounts(int payItemId) => GetInts(payItemId, "ItemCounts");
+    public PlayerData.ItemType[] GetGiftItemTypes(int payItemId)
+    {
+        return ((List<object>)Get(payItemId, "ItemTypes")).ConvertAll(ToItemType).ToArray();
+    }
+
+    public int[] GetGiftItemCounts(int payItemId)
+    {
+        return GetInts(payItemId, "ItemCounts");
+    }
 }

@@ -41,9 +41,20 @@ public class PlayerData : SingletonBase<PlayerData>
 
     #region Items, models, levels
 
-    public int GetItemNum(ItemType type) => GetInt("Item" + type, 0);
-    public void AddItemNum(ItemType type, int num) => PlayerPrefs.SetInt("Item" + type, GetItemNum(type) + num);
-    public void ReduceItemNum(ItemType type, int num) => AddItemNum(type, -num);
+    public int GetItemNum(ItemType type)
+    {
+        return GetInt("Item" + type, 0);
+    }
+
+    public void AddItemNum(ItemType type, int num)
+    {
+        PlayerPrefs.SetInt("Item" + type, GetItemNum(type) + num);
+    }
+
+    public void ReduceItemNum(ItemType type, int num)
+    {
+        AddItemNum(type, -num);
+    }
 
     /// <summary>
     /// The state id of the selected kind (kind 1 unless "SelectedModelKind" is stored). A kind's
@@ -55,47 +66,135 @@ public class PlayerData : SingletonBase<PlayerData>
         return GetInt("ModelState" + kind, kind == 1 ? 101 : kind * 100);
     }
 
-    public void UpdateModelState(int id) => PlayerPrefs.SetInt("ModelState" + IDTool.GetModleKind(id), id);
+    public void UpdateModelState(int id)
+    {
+        PlayerPrefs.SetInt("ModelState" + IDTool.GetModleKind(id), id);
+    }
 
-    public int GetSelectedLevel() => GetInt("SelectedLevel", 1);
-    public int GetCurrentChallengeLevel() => GetInt("CurrentChallengeLevel", 0);
-    public void SetCurrentChallengeLevel(int level) => PlayerPrefs.SetInt("CurrentChallengeLevel", level);
-    public int GetLevelStarState(int level) => GetInt("LevelStar" + level, 0);
-    public void SetLevelStarState(int level, int starCount) => PlayerPrefs.SetInt("LevelStar" + level, starCount);
-    public int GetLevelStarCount() => GetInt("LevelStarCount", 0);
-    public void SetLevelStarCount(int count) => PlayerPrefs.SetInt("LevelStarCount", count);
-    public bool GetIsUnlockWuJinState() => GetInt("IsUnlockWuJin", 0) == 1;
-    public void SetIsUnlockWuJinState(bool state) => PlayerPrefs.SetInt("IsUnlockWuJin", state ? 1 : 0);
-    public bool CheckInRewardGiftGetedLevel(int level) => Contains(GetInts("RewardGiftGetedLevels"), level);
-    public void SetRewardGiftGetedLevel(int level) => SetArray("RewardGiftGetedLevels", Append(GetInts("RewardGiftGetedLevels"), level));
-    public bool GetNewPlayerState() => GetInt("NewPlayerState", 0) == 1;
-    public int GetWuJinHighestScroe() => GetInt("WuJinHighestScore", 0);
+    public int GetSelectedLevel()
+    {
+        return GetInt("SelectedLevel", 1);
+    }
+
+    public int GetCurrentChallengeLevel()
+    {
+        return GetInt("CurrentChallengeLevel", 0);
+    }
+
+    public void SetCurrentChallengeLevel(int level)
+    {
+        PlayerPrefs.SetInt("CurrentChallengeLevel", level);
+    }
+
+    public int GetLevelStarState(int level)
+    {
+        return GetInt("LevelStar" + level, 0);
+    }
+
+    public void SetLevelStarState(int level, int starCount)
+    {
+        PlayerPrefs.SetInt("LevelStar" + level, starCount);
+    }
+
+    public int GetLevelStarCount()
+    {
+        return GetInt("LevelStarCount", 0);
+    }
+
+    public void SetLevelStarCount(int count)
+    {
+        PlayerPrefs.SetInt("LevelStarCount", count);
+    }
+
+    public bool GetIsUnlockWuJinState()
+    {
+        return GetInt("IsUnlockWuJin", 0) == 1;
+    }
+
+    public void SetIsUnlockWuJinState(bool state)
+    {
+        PlayerPrefs.SetInt("IsUnlockWuJin", state ? 1 : 0);
+    }
+
+    public bool CheckInRewardGiftGetedLevel(int level)
+    {
+        return Contains(GetInts("RewardGiftGetedLevels"), level);
+    }
+
+    public void SetRewardGiftGetedLevel(int level)
+    {
+        SetArray("RewardGiftGetedLevels", Append(GetInts("RewardGiftGetedLevels"), level));
+    }
+
+    public bool GetNewPlayerState()
+    {
+        return GetInt("NewPlayerState", 0) == 1;
+    }
+
+    public int GetWuJinHighestScroe()
+    {
+        return GetInt("WuJinHighestScore", 0);
+    }
 
     #endregion
 
     #region Skills, dates, pay version
 
-    public bool GetRoleRelaySkillState() => GetInt("RoleRelaySkillState", 0) == 1;
+    public bool GetRoleRelaySkillState()
+    {
+        return GetInt("RoleRelaySkillState", 0) == 1;
+    }
 
     /// <summary>
     /// Model id of the relay role; the selected model unless "RoleRelayModelId" is stored.
     /// </summary>
-    public int GetRoleRelayModelId() => GetInt("RoleRelayModelId", GetSelectedModel());
+    public int GetRoleRelayModelId()
+    {
+        return GetInt("RoleRelayModelId", GetSelectedModel());
+    }
 
-    public string GetPlayerSkillNameByModelId(int modelId) => skillNames[IDTool.GetModleKind(modelId) - 1];
-    public int GetPlayerSkillLevel(int modelId, SkillItemType type) => GetInt("SkillLevel" + IDTool.GetModleKind(modelId) + type, 0);
-    public void SetPlayerSkillLevel(int modelId, SkillItemType type, int level) => PlayerPrefs.SetInt("SkillLevel" + IDTool.GetModleKind(modelId) + type, level);
+    public string GetPlayerSkillNameByModelId(int modelId)
+    {
+        return skillNames[IDTool.GetModleKind(modelId) - 1];
+    }
 
-    public string GetLastActivityNoticeDate() => GetString("LastActivityNoticeDate");
-    public void SetLastActivityNoticeDate(string date) => PlayerPrefs.SetString("LastActivityNoticeDate", date);
+    public int GetPlayerSkillLevel(int modelId, SkillItemType type)
+    {
+        return GetInt("SkillLevel" + IDTool.GetModleKind(modelId) + type, 0);
+    }
+
+    public void SetPlayerSkillLevel(int modelId, SkillItemType type, int level)
+    {
+        PlayerPrefs.SetInt("SkillLevel" + IDTool.GetModleKind(modelId) + type, level);
+    }
+
+    public string GetLastActivityNoticeDate()
+    {
+        return GetString("LastActivityNoticeDate");
+    }
+
+    public void SetLastActivityNoticeDate(string date)
+    {
+        PlayerPrefs.SetString("LastActivityNoticeDate", date);
+    }
 
     /// <summary>
     /// Date of the last roll of the daily achievements, null when never rolled.
     /// </summary>
-    public string GetMeiRiRollDate() => GetString("MeiRiRollDate");
-    public void SetMeiRiRollDate(string date) => PlayerPrefs.SetString("MeiRiRollDate", date);
+    public string GetMeiRiRollDate()
+    {
+        return GetString("MeiRiRollDate");
+    }
 
-    public bool GetPayVersionEnable() => PlatformSetting.Instance.PayVersionEnable;
+    public void SetMeiRiRollDate(string date)
+    {
+        PlayerPrefs.SetString("MeiRiRollDate", date);
+    }
+
+    public bool GetPayVersionEnable()
+    {
+        return PlatformSetting.Instance.PayVersionEnable;
+    }
 
     public bool IsLiBaoType()
     {
@@ -103,27 +202,89 @@ public class PlayerData : SingletonBase<PlayerData>
         return type == PayVersionItemType.LiBaoBai || type == PayVersionItemType.LiBaoHei;
     }
 
-    public bool IsChangWanType() => PlatformSetting.Instance.PayVersionType == PayVersionItemType.ChangWan;
+    public bool IsChangWanType()
+    {
+        return PlatformSetting.Instance.PayVersionType == PayVersionItemType.ChangWan;
+    }
 
     #endregion
 
     #region Daily achievements
 
-    public int[] GetMeiRiAchievementIds() => GetInts("MeiRiAchievementIds");
-    public void SetMeiRiAchievementIds(int[] ids) => SetArray("MeiRiAchievementIds", ids);
-    public float GetMeiRiState(int index) => GetAt(GetFloats("MeiRiState"), index);
-    public void SetMeiRiState(float[] state) => SetArray("MeiRiState", state);
-    public void SetMeiRiState(int index, float value) => SetArray("MeiRiState", SetAt(GetFloats("MeiRiState"), index, value));
-    public int[] GetMeiRiAlreadyGet() => GetInts("MeiRiAlreadyGet");
-    public void SetMeiRiAlreadyGet(int[] ids) => SetArray("MeiRiAlreadyGet", ids);
-    public int[] GetMeiRiAllFinishAwardType() => GetInts("MeiRiAllFinishAwardType");
-    public void SetMeiRiAllFinishAwardType(int[] rewardIds) => SetArray("MeiRiAllFinishAwardType", rewardIds);
-    public int[] GetMeiRiAllFinishAwardNum() => GetInts("MeiRiAllFinishAwardNum");
-    public void SetMeiRiAllFinishAwardNum(int[] nums) => SetArray("MeiRiAllFinishAwardNum", nums);
-    public int GetMeiRiAllFinishAwardState() => GetInt("MeiRiAllFinishAwardState", 0);
-    public void SetMeiRiAllFinishAwardState(int state) => PlayerPrefs.SetInt("MeiRiAllFinishAwardState", state);
-    public int GetMeiRiAllFinishAwardAlreadyGet() => GetInt("MeiRiAllFinishAwardAlreadyGet", 0);
-    public void SetMeiRiAllFinishAwardAlreadyGet(int state) => PlayerPrefs.SetInt("MeiRiAllFinishAwardAlreadyGet", state);
+    public int[] GetMeiRiAchievementIds()
+    {
+        return GetInts("MeiRiAchievementIds");
+    }
+
+    public void SetMeiRiAchievementIds(int[] ids)
+    {
+        SetArray("MeiRiAchievementIds", ids);
+    }
+
+    public float GetMeiRiState(int index)
+    {
+        return GetAt(GetFloats("MeiRiState"), index);
+    }
+
+    public void SetMeiRiState(float[] state)
+    {
+        SetArray("MeiRiState", state);
+    }
+
+    public void SetMeiRiState(int index, float value)
+    {
+        SetArray("MeiRiState", SetAt(GetFloats("MeiRiState"), index, value));
+    }
+
+    public int[] GetMeiRiAlreadyGet()
+    {
+        return GetInts("MeiRiAlreadyGet");
+    }
+
+    public void SetMeiRiAlreadyGet(int[] ids)
+    {
+        SetArray("MeiRiAlreadyGet", ids);
+    }
+
+    public int[] GetMeiRiAllFinishAwardType()
+    {
+        return GetInts("MeiRiAllFinishAwardType");
+    }
+
+    public void SetMeiRiAllFinishAwardType(int[] rewardIds)
+    {
+        SetArray("MeiRiAllFinishAwardType", rewardIds);
+    }
+
+    public int[] GetMeiRiAllFinishAwardNum()
+    {
+        return GetInts("MeiRiAllFinishAwardNum");
+    }
+
+    public void SetMeiRiAllFinishAwardNum(int[] nums)
+    {
+        SetArray("MeiRiAllFinishAwardNum", nums);
+    }
+
+    public int GetMeiRiAllFinishAwardState()
+    {
+        return GetInt("MeiRiAllFinishAwardState", 0);
+    }
+
+    public void SetMeiRiAllFinishAwardState(int state)
+    {
+        PlayerPrefs.SetInt("MeiRiAllFinishAwardState", state);
+    }
+
+    public int GetMeiRiAllFinishAwardAlreadyGet()
+    {
+        return GetInt("MeiRiAllFinishAwardAlreadyGet", 0);
+    }
+
+    public void SetMeiRiAllFinishAwardAlreadyGet(int state)
+    {
+        PlayerPrefs.SetInt("MeiRiAllFinishAwardAlreadyGet", state);
+    }
 
     /// <summary>
     /// Records a claimed daily goal. Once every daily id is claimed the all-finish award becomes
@@ -147,30 +308,108 @@ public class PlayerData : SingletonBase<PlayerData>
     /// <summary>
     /// The current tier, an AchievementCheckType value 2 to 6 (2 until a tier is created).
     /// </summary>
-    public int GetCurTotalAchieveType() => GetInt("CurTotalAchieveType", 2);
-    public void SetCurTotalAchieveType(int type) => PlayerPrefs.SetInt("CurTotalAchieveType", type);
-    public float[] GetCurTotalAchievementState() => GetFloats("CurTotalAchievementState");
-    public float GetCurTotalAchievementState(int index) => GetAt(GetCurTotalAchievementState(), index);
-    public void SetCurTotalAchievementState(float[] state) => SetArray("CurTotalAchievementState", state);
-    public void SetCurTotalAchievementState(int index, float value) => SetArray("CurTotalAchievementState", SetAt(GetCurTotalAchievementState(), index, value));
-    public int[] GetTotalAchievementIds() => GetInts("TotalAchievementIds");
-    public void SetTotalAchievementIds(int[] ids) => SetArray("TotalAchievementIds", ids);
-    public int[] GetTotalAlreadyGet() => GetInts("TotalAlreadyGet");
-    public void SetTotalAlreadyGet(int[] ids) => SetArray("TotalAlreadyGet", ids);
+    public int GetCurTotalAchieveType()
+    {
+        return GetInt("CurTotalAchieveType", 2);
+    }
+
+    public void SetCurTotalAchieveType(int type)
+    {
+        PlayerPrefs.SetInt("CurTotalAchieveType", type);
+    }
+
+    public float[] GetCurTotalAchievementState()
+    {
+        return GetFloats("CurTotalAchievementState");
+    }
+
+    public float GetCurTotalAchievementState(int index)
+    {
+        return GetAt(GetCurTotalAchievementState(), index);
+    }
+
+    public void SetCurTotalAchievementState(float[] state)
+    {
+        SetArray("CurTotalAchievementState", state);
+    }
+
+    public void SetCurTotalAchievementState(int index, float value)
+    {
+        SetArray("CurTotalAchievementState", SetAt(GetCurTotalAchievementState(), index, value));
+    }
+
+    public int[] GetTotalAchievementIds()
+    {
+        return GetInts("TotalAchievementIds");
+    }
+
+    public void SetTotalAchievementIds(int[] ids)
+    {
+        SetArray("TotalAchievementIds", ids);
+    }
+
+    public int[] GetTotalAlreadyGet()
+    {
+        return GetInts("TotalAlreadyGet");
+    }
+
+    public void SetTotalAlreadyGet(int[] ids)
+    {
+        SetArray("TotalAlreadyGet", ids);
+    }
 
     /// <summary>
     /// Every overall id claimed since the first tier was created; tier changes keep it.
     /// </summary>
-    public int[] GetTotalAlreadyGetNoRemove() => GetInts("TotalAlreadyGetNoRemove");
-    public void SetTotalAlreadyGetNoRemove(int[] ids) => SetArray("TotalAlreadyGetNoRemove", ids);
-    public int[] GetTotalAllFinishAwardType() => GetInts("TotalAllFinishAwardType");
-    public void SetTotalAllFinishAwardType(int[] rewardIds) => SetArray("TotalAllFinishAwardType", rewardIds);
-    public int[] GetTotalAllFinishAwardNum() => GetInts("TotalAllFinishAwardNum");
-    public void SetTotalAllFinishAwardNum(int[] nums) => SetArray("TotalAllFinishAwardNum", nums);
-    public int GetCurTotalAllFinishState() => GetInt("CurTotalAllFinishState", 0);
-    public void SetCurTotalAllFinishState(int state) => PlayerPrefs.SetInt("CurTotalAllFinishState", state);
-    public int GetCurTotalAllFinishAwardAlreayGet() => GetInt("CurTotalAllFinishAwardAlreayGet", 0);
-    public void SetCurTotalAllFinishAwardAlreayGet(int state) => PlayerPrefs.SetInt("CurTotalAllFinishAwardAlreayGet", state);
+    public int[] GetTotalAlreadyGetNoRemove()
+    {
+        return GetInts("TotalAlreadyGetNoRemove");
+    }
+
+    public void SetTotalAlreadyGetNoRemove(int[] ids)
+    {
+        SetArray("TotalAlreadyGetNoRemove", ids);
+    }
+
+    public int[] GetTotalAllFinishAwardType()
+    {
+        return GetInts("TotalAllFinishAwardType");
+    }
+
+    public void SetTotalAllFinishAwardType(int[] rewardIds)
+    {
+        SetArray("TotalAllFinishAwardType", rewardIds);
+    }
+
+    public int[] GetTotalAllFinishAwardNum()
+    {
+        return GetInts("TotalAllFinishAwardNum");
+    }
+
+    public void SetTotalAllFinishAwardNum(int[] nums)
+    {
+        SetArray("TotalAllFinishAwardNum", nums);
+    }
+
+    public int GetCurTotalAllFinishState()
+    {
+        return GetInt("CurTotalAllFinishState", 0);
+    }
+
+    public void SetCurTotalAllFinishState(int state)
+    {
+        PlayerPrefs.SetInt("CurTotalAllFinishState", state);
+    }
+
+    public int GetCurTotalAllFinishAwardAlreayGet()
+    {
+        return GetInt("CurTotalAllFinishAwardAlreayGet", 0);
+    }
+
+    public void SetCurTotalAllFinishAwardAlreayGet(int state)
+    {
+        PlayerPrefs.SetInt("CurTotalAllFinishAwardAlreayGet", state);
+    }
 
     /// <summary>
     /// Records a claimed overall goal, in the tier's list and in the no-remove list. Once every id
@@ -202,8 +441,15 @@ public class PlayerData : SingletonBase<PlayerData>
         }
     }
 
-    private static int GetInt(string key, int defaultValue) => PlayerPrefs.HasKey(key) ? PlayerPrefs.GetInt(key) : defaultValue;
-    private static string GetString(string key) => PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : null;
+    private static int GetInt(string key, int defaultValue)
+    {
+        return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetInt(key) : defaultValue;
+    }
+
+    private static string GetString(string key)
+    {
+        return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : null;
+    }
 
     private static T[] GetArray<T>(string key, Func<string, T> parse)
     {
@@ -211,8 +457,15 @@ public class PlayerData : SingletonBase<PlayerData>
         return string.IsNullOrEmpty(text) ? null : Array.ConvertAll(text.Split(','), s => parse(s));
     }
 
-    private static int[] GetInts(string key) => GetArray(key, s => int.Parse(s, CultureInfo.InvariantCulture));
-    private static float[] GetFloats(string key) => GetArray(key, s => float.Parse(s, CultureInfo.InvariantCulture));
+    private static int[] GetInts(string key)
+    {
+        return GetArray(key, s => int.Parse(s, CultureInfo.InvariantCulture));
+    }
+
+    private static float[] GetFloats(string key)
+    {
+        return GetArray(key, s => float.Parse(s, CultureInfo.InvariantCulture));
+    }
 
     /// <summary>
     /// A null array is stored as an empty list, which reads back as null.
@@ -222,7 +475,10 @@ public class PlayerData : SingletonBase<PlayerData>
         PlayerPrefs.SetString(key, values == null ? string.Empty : string.Join(",", Array.ConvertAll(values, v => v.ToString(null, CultureInfo.InvariantCulture))));
     }
 
-    private static float GetAt(float[] values, int index) => values != null && index < values.Length ? values[index] : 0;
+    private static float GetAt(float[] values, int index)
+    {
+        return values != null && index < values.Length ? values[index] : 0;
+    }
 
     private static float[] SetAt(float[] values, int index, float value)
     {
@@ -234,7 +490,10 @@ public class PlayerData : SingletonBase<PlayerData>
         return values;
     }
 
-    private static bool Contains(int[] values, int value) => values != null && Array.IndexOf(values, value) >= 0;
+    private static bool Contains(int[] values, int value)
+    {
+        return values != null && Array.IndexOf(values, value) >= 0;
+    }
 
     /// <summary>
     /// The list with the value added at the end, unless it is there already.
@@ -251,7 +510,10 @@ public class PlayerData : SingletonBase<PlayerData>
         return result;
     }
 
-    private static bool ContainsAll(int[] values, int[] ids) => ids != null && Array.TrueForAll(ids, id => Contains(values, id));
+    private static bool ContainsAll(int[] values, int[] ids)
+    {
+        return ids != null && Array.TrueForAll(ids, id => Contains(values, id));
+    }
 
     #endregion
 }

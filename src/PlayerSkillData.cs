@@ -4,12 +4,43 @@
 /// </summary>
 public class PlayerSkillData : JsonDataTable<PlayerSkillData>
 {
-    public int GetMaxLevel(string id) => GetInt(id, "MaxLevel");
-    public PlayerData.ItemType GetCostType(string id) => GetItemType(id, "CostType");
-    public int GetCostNum(string id) => GetInt(id, "CostNum");
-    public string GetCostIconName(string id) => GetString(id, "CostIconName");
-    public string GetName(string id) => GetString(id, "Name");
-    public string GetDesc(string id) => GetString(id, "Desc");
-    public string GetIconName(string id) => GetString(id, "IconName");
-    public int GetUseTime(string id) => GetInt(id, "UseTime");
+    public int GetMaxLevel(string id)
+    {
+        return GetInt(id, "MaxLevel");
+    }
+
+    public PlayerData.ItemType GetCostType(string id)
+    {
+        return GetItemType(id, "CostType");
+    }
+
+    public int GetCostNum(string id)
+    {
+        return GetInt(id, "CostNum");
+    }
+
+    public string GetCostIconName(string id)
+    {
+        return GetString(id, "CostIconName");
+    }
+
+    public string GetName(string id)
+    {
+        return GetString(id, "Name");
+    }
+
+    public string GetDesc(string id)
+    {
+        return GetString(id, "Desc");
+    }
+
+    public string GetIconName(string id)
+    {
+        return GetString(id, "IconName");
+    }
+
+    public int GetUseTime(string id)
+    {
+        return GetInt(id, "UseTime");
+    }
 }

@@ -4,8 +4,15 @@
 /// </summary>
 public class RewardData : JsonDataTable<RewardData>
 {
-    public PlayerData.ItemType GetItemType(int id) => GetItemType(id, "ItemType");
-    public string GetIconName(int id) => GetString(id, "IconName");
+    public PlayerData.ItemType GetItemType(int id)
+    {
+        return GetItemType(id, "ItemType");
+    }
+
+    public string GetIconName(int id)
+    {
+        return GetString(id, "IconName");
+    }
 
     public string GetIconNameByItemType(PlayerData.ItemType type)
     {
