@@ -1,5 +1,5 @@
 /// <summary>
-/// Pay-version settings, rows by PayJsonType value 0-14.
+/// Pay-version settings, rows by PayJsonType value (the rows the game reads).
 /// </summary>
 public class PayJsonData : JsonDataTable<PayJsonData>
 {

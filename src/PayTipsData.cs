@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Purchase texts, rows by PayItemType value 1-15, and what each gift pack holds.
+/// Purchase texts, rows by PayItemType value (the rows the game reads), and what each gift pack holds.
 /// </summary>
 public class PayTipsData : JsonDataTable<PayTipsData>
 {
