@@ -129,14 +129,16 @@ public class PlayTests : GameTest
     {
         ScoreXunBaoBox box = Result(3, 2, 2);
         Draw(box);
+        int magnets = Profile.GetItemNum(PlayerData.ItemType.Magnet);
+        int fullPower = Profile.GetItemNum(PlayerData.ItemType.FullPower);
         Run("call ScoreXunBaoBox GetBtnOnClick");
-        Assert.Equal(0, Profile.GetItemNum(PlayerData.ItemType.Magnet));
+        Assert.Equal(magnets, Profile.GetItemNum(PlayerData.ItemType.Magnet));
         Assert.False(GameRewardBox.Instance.gameObject.activeSelf);
 
         PayBuildPayManage.Instance.SetAnswerForTest(true);
         Run("call ScoreXunBaoBox GetBtnOnClick");
-        Assert.Equal(5, Profile.GetItemNum(PlayerData.ItemType.Magnet));
-        Assert.Equal(5, Profile.GetItemNum(PlayerData.ItemType.FullPower));
+        Assert.Equal(magnets + 5, Profile.GetItemNum(PlayerData.ItemType.Magnet));
+        Assert.Equal(fullPower + 5, Profile.GetItemNum(PlayerData.ItemType.FullPower));
         Assert.True(GameRewardBox.Instance.gameObject.activeSelf);
     }
 
