@@ -222,9 +222,8 @@ public class AchievementBox : UIBoxBase
             }
         }
         // Three rows fit without scrolling, and 90 is added on top. With 8 items, the length is 90
-        // + 92 * 5 = 550. This reads totalAchievemntIds.Length even where the loop above allowed
-        // the array to be null.
-        scrollableAreaContentLength = 90 + ItemHight * (totalAchievemntIds.Length - 3);
+        // + 92 * 5 = 550. A null array counts as no items, as in the loop above.
+        scrollableAreaContentLength = 90 + ItemHight * ((totalAchievemntIds == null ? 0 : totalAchievemntIds.Length) - 3);
     }
 
     /// <summary>

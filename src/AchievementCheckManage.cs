@@ -401,7 +401,7 @@ public class AchievementCheckManage : MonoSingletonBase<AchievementCheckManage>
             MeiRiAchievements[i] = meiricheckList[i][randomIndex];
         }
         //随机一个奖励金额
-        randomAward = MeiRiAchievementAwardNum[UnityEngine.Random.Range(0, 4)];
+        randomAward = MeiRiAchievementAwardNum[UnityEngine.Random.Range(0, MeiRiAchievementAwardNum.Length)];
         //完成全部每日任务奖励 
         int[] meiriAllFinishAwardType = AchievementData.Instance.GetAwardType(56);
         int[] meiriAllFinishAwardNum = AchievementData.Instance.GetAwardNum(56);

@@ -110,7 +110,7 @@ public class FinishAllAchievementItem : MonoBehaviour {
             {
                 curFinishCount = SingletonBase<PlayerData>.Instance.GetTotalAlreadyGet().Length;
             }
-            totalFinishCount = SingletonBase<PlayerData>.Instance.GetTotalAchievementIds().Length;
+            totalFinishCount = SingletonBase<PlayerData>.Instance.GetTotalAchievementIds() == null ? 0 : SingletonBase<PlayerData>.Instance.GetTotalAchievementIds().Length;
             // The overall bonus picks a layout by reward count. Exactly one reward uses
             // OneAwardTran; any other count uses TwoAwardTran and shows only the first two
             // entries.

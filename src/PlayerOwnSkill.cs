@@ -138,7 +138,7 @@ public class PlayerOwnSkill : MonoBehaviour
 
     /// <summary>
     /// Reads the cost again instead of using the field. If short it shows the gap, e.g. 3 held of 5
-    /// shows "x2". Otherwise it sets level 1 and rebuilds the panel.
+    /// shows "x2". Otherwise it pays the cost, sets level 1 and rebuilds the panel.
     /// </summary>
     void WakeUpBtnOnClick()
     {
@@ -156,6 +156,7 @@ public class PlayerOwnSkill : MonoBehaviour
         }
         else
         {
+            SingletonBase<PlayerData>.Instance.ReduceItemNum(costType, costCount);
             SingletonBase<PlayerData>.Instance.SetPlayerSkillLevel(modelId, PlayerData.SkillItemType.OwnSkill, 1);
             InitData(modelId);
         }

@@ -147,6 +147,7 @@ public class UIBlackBGController : MonoBehaviour
 			case UIBoxType.PlayerSkillBox:
             case UIBoxType.NiuDanBox:
             case UIBoxType.SigninReward:
+            case UIBoxType.WaitingBox:
                 color = new Color(1, 1, 1, 0);
                 break;
         }

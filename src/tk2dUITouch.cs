@@ -10,7 +10,7 @@ public struct tk2dUITouch {
 	/// </summary>
 	public const int MOUSE_POINTER_FINGER_ID = 9999;
 
-	public tk2dUITouch(TouchPhase _phase, int _fingerId, Vector2 _position, Vector2 _deltaPosition, float _deltaTime){
+	public tk2dUITouch(TouchPhase _phase, int _fingerId, Vector2 _position, Vector2 _deltaPosition, float _deltaTime) : this() {
 		phase = _phase;
 		fingerId = _fingerId;
 		position = _position;
@@ -18,7 +18,7 @@ public struct tk2dUITouch {
 		deltaTime = _deltaTime;
 	}
    
-    public tk2dUITouch(Touch touch)
+    public tk2dUITouch(Touch touch) : this()
     {
         phase = touch.phase;
         fingerId = touch.fingerId;

@@ -111,6 +111,8 @@ public class AchievementTests : GameTest
         Assert.Equal("新手任务", box.mainTitle.text);
         Assert.True(box.totalAchievementItemContainer.gameObject.activeSelf);
         Assert.False(box.meiriAchievementItemContainer.gameObject.activeSelf);
+        Profile.SetTotalAchievementIds(null);
+        Run("call AchievementBox InitTotal");
     }
 
     [Fact]

@@ -130,10 +130,11 @@ public class ModelTests : GameTest
         Give(PlayerData.ItemType.Coin, 5000);
         Run("call PlayerOwnSkill WakeUpBtnOnClick");
         Assert.Equal(1, Profile.GetPlayerSkillLevel(101, PlayerData.SkillItemType.OwnSkill));
+        Assert.Equal(3000, Profile.GetItemNum(PlayerData.ItemType.Coin));
         Assert.True(own.upgradeBtn.gameObject.activeSelf);
         Run("call PlayerOwnSkill UpgradeBtnOnClick");
         Assert.Equal(2, Profile.GetPlayerSkillLevel(101, PlayerData.SkillItemType.OwnSkill));
-        Assert.Equal(2000, Profile.GetItemNum(PlayerData.ItemType.Coin));
+        Assert.Equal(0, Profile.GetItemNum(PlayerData.ItemType.Coin));
 
         Run("call PlayerOwnSkill UpgradeBtnOnClick");
         Assert.Equal(UIBoxType.GiftBox, UIController.Instance.curBoxType);

@@ -218,6 +218,10 @@ public class MotionTests : GameTest
         bg.ShowBlackBG(UIBoxType.ModelBox, 0.5f);
         Run("wait 1");
         Assert.Equal(0f, bg.GetComponent<tk2dSprite>().color.a);
+        bg.ShowBlackBG(UIBoxType.WaitingBox);
+        bg.HideBlackBG(UIBoxType.WaitingBox);
+        Run("wait 0.1");
+        Assert.Equal(0f, bg.GetComponent<tk2dSprite>().color.a);
     }
 
     [Fact]
