@@ -198,7 +198,7 @@ public class AchievementCheckManage : MonoSingletonBase<AchievementCheckManage>
                         case 1:
                             //每日成就
                             if(meiriAchieveIds != null)
-                                for(int index=0;index<(meiriAchieveIds).Length;index++)
+                                for(int index=0;index<meiriAchieveIds.Length;index++)
                                 {
                                     if(meiriAchieveIds[index]==achievementID)
                                     {
@@ -208,12 +208,12 @@ public class AchievementCheckManage : MonoSingletonBase<AchievementCheckManage>
                                         Current = SingletonBase<PlayerData>.Instance.GetMeiRiState(index);
                                         if (IsAddNum(type))
                                         {
-                                            Current = Current + (float)num;
+                                            Current = Current + num;
                                             //更新每日成就
                                             UpdateMeiriState(achievementID, index, Current);
                                         }
                                         else
-                                            UpdateMeiriState(achievementID, index, (float)num);//直接替换数值
+                                            UpdateMeiriState(achievementID, index, num);//直接替换数值
                                     }
                                 }
 			                break;
@@ -225,14 +225,14 @@ public class AchievementCheckManage : MonoSingletonBase<AchievementCheckManage>
                         case 5:
                         case 6:
                             //成就内存更新
-                            for(int index=0;index<(totalAchieveIds).Length;index++)
+                            for(int index=0;index<totalAchieveIds.Length;index++)
                             {
                                 if(totalAchieveIds[index]==achievementID)
                                 {
                                     //真实数值
                                     Current = SingletonBase<PlayerData>.Instance.GetCurTotalAchievementState(index);
                                     //累加
-                                    Current = Current + (float)num;
+                                    Current = Current + num;
                                     //下一步检查
                                     UpdateTotalState(achievementID, index, Current);
                                 }

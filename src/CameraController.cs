@@ -183,7 +183,6 @@ public class CameraController : MonoBehaviour
     {
         CameraFollow.Instance.isStopFollow = true;
         int modelKind = IDTool.GetModleKind(modelId);
-        Vector3 tempPos = PlayerController.Instance.transform.localPosition;
         switch (modelKind)
         {
             case 1:
@@ -196,8 +195,7 @@ public class CameraController : MonoBehaviour
 
                 // Push in over 0.6 s. The return to (0, 95, -8), the same rest point the opening
                 // uses, is delayed 0.6 s so it starts as the first move ends.
-                Vector3 pos = new Vector3(0, 94, -6);
-                followCamera.DOLocalMove(pos, 0.6f);
+                followCamera.DOLocalMove(new Vector3(0, 94, -6), 0.6f);
                 followCamera.DOLocalMove(new Vector3(0, 95, -8), 0.267f).SetDelay(0.6f).OnComplete(StopFollowCallBack);
 
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Object = System.Object;
 using PathologicalGames;
 
 public class Coin : PropsBase
@@ -15,7 +14,7 @@ public class Coin : PropsBase
 	public override void GetItem ()
 	{
         PlayerController.Instance.PlayGetCoinParticle();
-	    MonoSingletonBase<GameData>.Instance.CollectCoin += MonoSingletonBase<GameData>.Instance.CoinMultiple*1f;
+	    MonoSingletonBase<GameData>.Instance.CollectCoin += MonoSingletonBase<GameData>.Instance.CoinMultiple;
 
         AudioManger.Instance.PlaySound(AudioManger.SoundName.Get,101);
         HideObj();

@@ -26,26 +26,12 @@ public class FlashEffect : MonoBehaviour
     {
         // SetTarget(SelfSprite) is what lets OnDisable find and kill this loop; SetUpdate(true)
         // runs it on unscaled time, ignoring pause and time scale.
-        DOTween.To(() =>
-            {
-                return SelfSprite.color;
-            },
-            x =>
-            {
-                SelfSprite.color = x;
-            }, ToColor, 0.2f).SetTarget(SelfSprite).SetUpdate(true).OnComplete(ChangeAlphaTo1);
+        DOTween.To(() => SelfSprite.color, x => SelfSprite.color = x, ToColor, 0.2f).SetTarget(SelfSprite).SetUpdate(true).OnComplete(ChangeAlphaTo1);
     }
 
     private void ChangeAlphaTo1()
     {
-        DOTween.To(() =>
-            {
-                return SelfSprite.color;
-            },
-            x =>
-            {
-                SelfSprite.color = x;
-            }, FromColor, 0.4f).SetTarget(SelfSprite).SetUpdate(true).OnComplete(ChangeAlphaTo0);
+        DOTween.To(() => SelfSprite.color, x => SelfSprite.color = x, FromColor, 0.4f).SetTarget(SelfSprite).SetUpdate(true).OnComplete(ChangeAlphaTo0);
     }
 
     private void OnDisable()

@@ -53,11 +53,7 @@ public class NiuDanController : MonoBehaviour
 				
 				// Eases targetSpeed from 600 to 300 over 1.5 s after a 1.5 s delay; collisions
 				// apply the new value.
-				DOTween.To (() => {
-						return targetSpeed;
-				}, (x) => {
-						targetSpeed = x;
-				}, finalSpeed, reduceTime).SetDelay (delayTime).OnComplete (DownToGroud);
+				DOTween.To (() => targetSpeed, x => targetSpeed = x, finalSpeed, reduceTime).SetDelay (delayTime).OnComplete (DownToGroud);
 		}
 
 		public void SavePosition ()
@@ -118,8 +114,7 @@ public class NiuDanController : MonoBehaviour
 				seq.Append (transform.DOLocalMoveX (0, 0.5f)).Append (transform.DOLocalMoveY (12, 0.5f))
 						.AppendCallback(SetOrderInLayer);
 				float	targetLocalYPos=-45;
-                Tweener tw=	transform.DOLocalMoveY(targetLocalYPos,1.5f);
-				seq.Append(tw).AppendCallback(NiuDanMachineBoxControl.Instance.FinishDiuDanMotionCallback).AppendInterval(0.2f).OnComplete(OnFinish);
+				seq.Append(transform.DOLocalMoveY(targetLocalYPos,1.5f)).AppendCallback(NiuDanMachineBoxControl.Instance.FinishDiuDanMotionCallback).AppendInterval(0.2f).OnComplete(OnFinish);
 		}
 		
 		private void SetOrderInLayer()
@@ -158,7 +153,7 @@ public class NiuDanController : MonoBehaviour
 						// While bouncing, each hit keeps the direction but restores the current
 						// target speed, so energy lost in collisions never slows the capsule.
 						rb.velocity = rb.velocity.normalized * targetSpeed;
-				} else if ((collision.collider.gameObject.name).Equals ("bottom")) {
+				} else if (collision.collider.gameObject.name.Equals ("bottom")) {
 						if(!anyNiuDanTouchGroud)
 						{
 							anyNiuDanTouchGroud=true;

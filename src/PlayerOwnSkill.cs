@@ -73,8 +73,7 @@ public class PlayerOwnSkill : MonoBehaviour
         if (curLevel == 0)//沉睡状态
         {
             costCount = PlayerSkillData.Instance.GetCostNum(skillId);
-            int temp = 1;
-            levelText.text = "LV." + temp;
+            levelText.text = "LV.1";
             curCountText.text = PlayerSkillData.Instance.GetUseTime(skillName + (curLevel + 1)).ToString();//当前将达到的等级状态
             nextCountText.text = PlayerSkillData.Instance.GetUseTime(skillName + (curLevel + 2)).ToString();
             // Wake cost reads as icon name, then amount held, then amount needed.

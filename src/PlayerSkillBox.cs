@@ -36,15 +36,15 @@ public class PlayerSkillBox : UIBoxBase
 
     public override void Show()
     {
-        base.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         UIBlackBGController.Instance.ShowBlackBG(UIBoxType.PlayerSkillBox);
-        base.transform.localPosition = hidePos;
+        transform.localPosition = hidePos;
         AudioManger.Instance.StopSound(AudioManger.SoundName.CharacterDisplay);
         AudioManger.Instance.PlaySound(AudioManger.SoundName.SkillUI);
         // Stops a pending hide tween, whose OnComplete would otherwise deactivate the box right
         // after it reopens.
-        DOTween.Kill(base.transform);
-        base.transform.DOLocalMove(Vector3.zero, playTime).SetEase(Ease.OutElastic);
+        DOTween.Kill(transform);
+        transform.DOLocalMove(Vector3.zero, playTime).SetEase(Ease.OutElastic);
     }
 
     public override void Hide()
@@ -54,12 +54,12 @@ public class PlayerSkillBox : UIBoxBase
         UIController.Instance.Hide(UIBoxType.PlayerSkillBox);
         MonoSingletonBase<UIEventLayerController>.Instance.SetEventLayer(UIEventLayer.UI);
         // Deactivated only when the slide-out finishes, so the animation stays visible.
-        base.transform.DOLocalMove(hidePos, playTime).SetEase(Ease.InOutBack).OnComplete(HideCallBack);
+        transform.DOLocalMove(hidePos, playTime).SetEase(Ease.InOutBack).OnComplete(HideCallBack);
     }
 
     void HideCallBack()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     public override void Back()
