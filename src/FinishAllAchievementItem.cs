@@ -259,8 +259,8 @@ public class FinishAllAchievementItem : MonoBehaviour {
             SingletonBase<PlayerData>.Instance.SetCurTotalAllFinishAwardAlreayGet(1);
             AchievementBox.Instance.TotalCornerNum--;
             // After the overall bonus is claimed, the overall list is refreshed unless the current
-            // overall achievement type is 6.
-            if (SingletonBase<PlayerData>.Instance.GetCurTotalAchieveType() != 6)
+            // overall achievement type is the last one, TotalDaRen.
+            if (SingletonBase<PlayerData>.Instance.GetCurTotalAchieveType() != (int)AchievementCheckType.TotalDaRen)
             {
                 SingletonBase<PlayerData>.Instance.SetCurTotalAchievementState(null);
                 MonoSingletonBase<AchievementCheckManage>.Instance.CreateTotalAchievement((AchievementCheckType)SingletonBase<PlayerData>.Instance.GetCurTotalAchieveType());

@@ -52,7 +52,7 @@ public class PlayerWakeUpBox:UIBoxBase
 				upgradeCount = ModelData.Instance.GetUpgradeCount (showModelId);
 				// The range is taken from the unshifted id; a range outside 2 to 7 leaves both
 				// content groups as they were.
-				switch ((modelId / 100)) {
+				switch (modelId / 100) {
 				case 2:
 				case 3:
 				case 4:
@@ -70,13 +70,13 @@ public class PlayerWakeUpBox:UIBoxBase
 						TipText.gameObject.SetActive (true);
 						GetContent.SetActive (false);
 						BuyContent.SetActive (true);
-						// Tip, buy text and title all read pay entry 11, the same id that
-						// ZhaohuanOnClick pays with.
-						TipText.text = PayTipsData.Instance.GetTipText (11);
-						BuyText.text = PayTipsData.Instance.GetBuyText (11);
+						// Tip, buy text and title all read the OneKeyWakeUp pay entry, the same
+						// one that ZhaohuanOnClick pays with.
+						TipText.text = PayTipsData.Instance.GetTipText ((int)PayItemType.OneKeyWakeUp);
+						BuyText.text = PayTipsData.Instance.GetBuyText ((int)PayItemType.OneKeyWakeUp);
 						break;
 				}
-				TitleText.text = PayTipsData.Instance.GetName (11);
+				TitleText.text = PayTipsData.Instance.GetName ((int)PayItemType.OneKeyWakeUp);
 		}
 
 		public   override void  Show ()
@@ -163,7 +163,7 @@ public class PlayerWakeUpBox:UIBoxBase
 		{
 				if (showModelId / 100 == 6 || showModelId / 100 == 7) {
 						AudioManger.Instance.PlaySound (AudioManger.SoundName.CashMachine);
-						PayBuildPayManage.Instance.Pay (11, GetPlayerPayCallBack);
+						PayBuildPayManage.Instance.Pay ((int)PayItemType.OneKeyWakeUp, GetPlayerPayCallBack);
 						return;
 				}
 				// With too little of the currency, a gift box is offered instead; closing it

@@ -100,7 +100,7 @@ public class ScoreXunBaoBox : MonoBehaviour
 						SetLoseCoinData ();
 						GameBackClickManage.Instance.AndroidBackKeyEnable = true;
 				}
-				TitleText.text = PayTipsData.Instance.GetName (14);
+				TitleText.text = PayTipsData.Instance.GetName ((int)PayItemType.RewardGift);
 				// starCount is only set by SetStarData on a win, so on a loss this reports
 				// whatever value the field already holds.
 				CollectInfoEvent.SendEventWithCount (CollectInfoEvent.EventType.Level_, curLevel.ToString (), new string[4] { "关卡胜利情况", "Level_" + curLevel + "_" + GameData.Instance.isWin, "关卡星星数量", "Level_" + curLevel + "_" + starCount });
@@ -419,8 +419,8 @@ public class ScoreXunBaoBox : MonoBehaviour
 						}
 				} else {
 						if (buyRewardFlag) {
-								GetButtonText.text = PayTipsData.Instance.GetBuyText (14);
-								TipText.text = PayTipsData.Instance.GetTipText (14);
+								GetButtonText.text = PayTipsData.Instance.GetBuyText ((int)PayItemType.RewardGift);
+								TipText.text = PayTipsData.Instance.GetTipText ((int)PayItemType.RewardGift);
 						} else {
 								GetButtonText.text = sureStr;
 						}
@@ -560,7 +560,7 @@ public class ScoreXunBaoBox : MonoBehaviour
 						GetBtnTran.GetComponent<BoxCollider> ().enabled = false;
 				} else {
 						if (buyRewardFlag) {
-								PayBuildPayManage.Instance.Pay (14, PayCallBack);
+								PayBuildPayManage.Instance.Pay ((int)PayItemType.RewardGift, PayCallBack);
 								int selectedLevel = PlayerData.Instance.GetSelectedLevel ();
 								// The level is marked as having taken the bundle as soon as
 								// payment starts, before the callback reports success.
