@@ -51,7 +51,7 @@ public class AchievementBox : UIBoxBase
         set
         {
             meiriCornerNum = value;
-            ShowMeiriCornert(meiriCornerNum, meiriCornert);
+            ShowCornerNum(meiriCornerNum, meiriCornert);
         }
     }
 
@@ -64,14 +64,14 @@ public class AchievementBox : UIBoxBase
         set
         {
             totalCornerNum = value;
-            ShowMeiriCornert(totalCornerNum, totalCorner);
+            ShowCornerNum(totalCornerNum, totalCorner);
         }
     }
 
     /// <summary>
     /// A number of 0 or less hides the badge's parent object, not just the text.
     /// </summary>
-    private void ShowMeiriCornert(int num, EasyFontTextMesh textEasy)
+    private void ShowCornerNum(int num, EasyFontTextMesh textEasy)
     {
         if (num > 0)
         {
@@ -283,7 +283,6 @@ public class AchievementBox : UIBoxBase
             {
                 achievementItemTran = totalAchievementItemContainer.FindChild("AchievementItem" + i);
                 itemScript = achievementItemTran.GetComponent<AchievementItem>();
-                itemScript = totalAchievementItemContainer.FindChild("AchievementItem" + i).GetComponent<AchievementItem>();
                 sortItem.itemFinish = itemScript.finish;
                 sortItem.itemPercent = itemScript.percent;
                 sortItem.itemTran = achievementItemTran;
@@ -467,7 +466,7 @@ public class AchievementBox : UIBoxBase
     }
     void HideCall()
     {
-        gameObject.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     public override void Back()
