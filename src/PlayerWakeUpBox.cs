@@ -163,7 +163,7 @@ public class PlayerWakeUpBox:UIBoxBase
 		{
 				if (showModelId / 100 == 6 || showModelId / 100 == 7) {
 						AudioManger.Instance.PlaySound (AudioManger.SoundName.CashMachine);
-						PayBuildPayManage.Instance.Pay ((int)PayItemType.OneKeyWakeUp, GetPlayerPayCallBack);
+						PayBuildPayManage.Instance.Pay (11, GetPlayerPayCallBack);
 						return;
 				}
 				// With too little of the currency, a gift box is offered instead; closing it

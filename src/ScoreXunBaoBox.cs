@@ -560,7 +560,7 @@ public class ScoreXunBaoBox : MonoBehaviour
 						GetBtnTran.GetComponent<BoxCollider> ().enabled = false;
 				} else {
 						if (buyRewardFlag) {
-								PayBuildPayManage.Instance.Pay ((int)PayItemType.RewardGift, PayCallBack);
+								PayBuildPayManage.Instance.Pay (14, PayCallBack);
 								int selectedLevel = PlayerData.Instance.GetSelectedLevel ();
 								// The level is marked as having taken the bundle as soon as
 								// payment starts, before the callback reports success.
